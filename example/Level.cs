@@ -45,14 +45,14 @@ public static class Level
         Box(player, 0.8f, 1.8f);
         var controller = player.AddComponent<CharacterController2D>();
         var movement = player.AddComponent<CharacterMovement>();
-        Set(controller, "m_GroundCheck", Child("GroundCheck", player, 0).transform);
-        Set(controller, "m_CeilingCheck", Child("CeilingCheck", player, 1.8f).transform);
+        Set(controller, "m_GroundCheck", Child("GroundCheck", player, -0.9f).transform);
+        Set(controller, "m_CeilingCheck", Child("CeilingCheck", player, 0.9f).transform);
         Set(controller, "m_WhatIsGround", (LayerMask)(1 << Ground));
         Set(controller, "m_CrouchDisableCollider", Box(player, 1, 1));
         Set(movement, "controller", controller);
         Set(movement, "run_speed", 40f);
-        movement.landingParticles = Child("LandingParticles", player, 0).AddComponent<ParticleSystem>();
-        movement.walkingParticles = Child("WalkingParticles", player, 0).AddComponent<ParticleSystem>();
+        movement.landingParticles = Child("LandingParticles", player, -0.9f).AddComponent<ParticleSystem>();
+        movement.walkingParticles = Child("WalkingParticles", player, -0.9f).AddComponent<ParticleSystem>();
         controller.OnLandEvent = new UnityEvent();
         controller.OnLandEvent.AddListener(movement.OnLanding);
 
@@ -107,9 +107,9 @@ public static class Level
         return gameObject;
     }
 
-    static GameObject Child(string name, GameObject parent, float height)
+    static GameObject Child(string name, GameObject parent, float y)
     {
-        var child = Make(name, parent.transform.position.x, parent.transform.position.y - 0.9f + height);
+        var child = Make(name, parent.transform.position.x, parent.transform.position.y + y);
         child.transform.SetParent(parent.transform);
         return child;
     }
