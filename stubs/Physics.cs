@@ -60,13 +60,14 @@ namespace UnityEngine
         {
             float dt = Time.fixedDeltaTime;
             var colliders = Enabled();
+            var bodyOf = colliders.ToDictionary(c => c, c => c.Body());
             foreach (var body in Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList())
             {
                 body.velocity += (new Vector2(0, -9.81f) * body.gravityScale + body.force) * dt;
                 body.force = Vector2.zero;
                 body.transform.position = (Vector2)body.transform.position + body.velocity * dt;
-                foreach (var own in colliders.Where(c => !c.isTrigger && c.Body() == body))
-                    foreach (var other in colliders.Where(c => !c.isTrigger && c.Body() != body))
+                foreach (var own in colliders.Where(c => !c.isTrigger && bodyOf[c] == body))
+                    foreach (var other in colliders.Where(c => !c.isTrigger && bodyOf[c] != body))
                         PushOut(body, own, other);
             }
 
@@ -75,7 +76,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if (a.gameObject != b.gameObject && (a.Body() ?? b.Body()) != null && a.Body() != b.Body()
+                    if (a.gameObject != b.gameObject && (bodyOf[a] ?? bodyOf[b]) != null && bodyOf[a] != bodyOf[b]
                         && Touch(a.Bounds(), b.Bounds(), a.isTrigger || b.isTrigger ? 0 : 0.01f))
                         touching.TryAdd((a.gameObject, b.gameObject), (a, b));
                 }
@@ -85,30 +86,24 @@ namespace UnityEngine
             {
                 if (a.isTrigger || b.isTrigger)
                 {
-                    Send(a.gameObject, "OnTriggerEnter2D", b);
-                    Send(b.gameObject, "OnTriggerEnter2D", a);
+                    Engine.Send(a.gameObject, "OnTriggerEnter2D", b);
+                    Engine.Send(b.gameObject, "OnTriggerEnter2D", a);
                 }
                 else
                 {
-                    Send(a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
-                    Send(b.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
+                    Engine.Send(a.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = b.gameObject });
+                    Engine.Send(b.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = a.gameObject });
                 }
             }
             foreach (var (key, (a, b)) in before.Where(p => !touching.ContainsKey(p.Key) && !p.Value.a.isTrigger && !p.Value.b.isTrigger))
             {
-                Send(a.gameObject, "OnCollisionExit2D", new Collision2D { gameObject = b.gameObject });
-                Send(b.gameObject, "OnCollisionExit2D", new Collision2D { gameObject = a.gameObject });
+                Engine.Send(a.gameObject, "OnCollisionExit2D", new Collision2D { gameObject = b.gameObject });
+                Engine.Send(b.gameObject, "OnCollisionExit2D", new Collision2D { gameObject = a.gameObject });
             }
         }
 
         static List<Collider2D> Enabled() => Engine.objects.Where(g => g.activeInHierarchy)
             .SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
-
-        static void Send(GameObject target, string message, object argument)
-        {
-            if (target != null)
-                Engine.Send(target, message, argument);
-        }
 
         static bool Touch((Vector2 min, Vector2 max) a, (Vector2 min, Vector2 max) b, float within) =>
             a.min.x <= b.max.x + within && b.min.x <= a.max.x + within && a.min.y <= b.max.y + within && b.min.y <= a.max.y + within;
