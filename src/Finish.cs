@@ -21,8 +21,6 @@ public class Finish : MonoBehaviour
     {
         if(collision.gameObject.tag == "Player" && loader!=null)
         {
-            // Can start a second load if touched during a transition; LoadNextLevel does not check
-            // is_changing.
             loader.LoadNextLevel();
         }
     }

@@ -14,9 +14,9 @@ public class LevelLoader : MonoBehaviour
     public Animator animator;
 
     /// <summary>
-    /// Duplicates are removed in Start, so for one frame two loaders can exist.
+    /// Duplicates are removed at once in Awake, before any Start can find them by tag.
     /// </summary>
-    void Start()
+    void Awake()
     {
         if (instance == null)
         {
@@ -24,7 +24,7 @@ public class LevelLoader : MonoBehaviour
         }
         else
         {
-            Destroy(gameObject);
+            DestroyImmediate(gameObject);
             return;
         }
         DontDestroyOnLoad(gameObject);
@@ -55,8 +55,9 @@ public class LevelLoader : MonoBehaviour
     }
     public void LoadPreviousLevel()
     {
-        // From build index 0 this requests -1.
-        StartCoroutine(LoadLevel(SceneManager.GetActiveScene().buildIndex - 1));
+        // From build index 0 there is no previous level, so nothing happens.
+        if (SceneManager.GetActiveScene().buildIndex > 0)
+            StartCoroutine(LoadLevel(SceneManager.GetActiveScene().buildIndex - 1));
     }
     public void ResetLevel()
     {
@@ -65,6 +66,9 @@ public class LevelLoader : MonoBehaviour
 
     IEnumerator LoadLevel(int levelIndex)
     {
+        // A load asked for while another runs is dropped.
+        if (is_changing)
+            yield break;
         // Set before the fade so key input is locked for the whole transition, about 2 ×
         // transition_time.
         is_changing = true;

@@ -236,8 +236,10 @@ public class JobTests
     public void Finish_and_the_n_p_r_keys_change_level_through_the_fade()
     {
         Stand<Finish>();
+        Place(55);
+        Stand<Finish>();
         Assert.Equal(1, Count("Animator: Start"));
-        Frames(48);
+        Frames(44);
         Assert.Equal(0, Scene);
         Frames(2);
         Assert.Equal(1, Scene);
