@@ -36,7 +36,7 @@ public class Button : MonoBehaviour
             ActivationEffect activationEffect = item.GetComponent<ActivationEffect>();
             if (activationEffect == null)
             {
-                Debug.LogWarning("No ActivationEffect for "+item.name+", tag: "+tag);
+                Debug.LogWarning("No ActivationEffect for "+item.name+", tag: "+GlobalActivation.stringtags[(int)tagName]);
                 continue;
             }
             else

@@ -21,7 +21,7 @@ public class GlobalActivation : MonoBehaviour
             ActivationEffect activationEffect = item.GetComponent<ActivationEffect>();
             if (activationEffect == null)
             {
-                Debug.LogWarning("No ActivationEffect for " + item.name + ", tag: " + tag);
+                Debug.LogWarning("No ActivationEffect for " + item.name + ", tag: " + stringtags[(int)tagName]);
                 continue;
             }
             else
