@@ -14,9 +14,9 @@ public class GlobalActivation : MonoBehaviour
     /// </summary>
     void Start()
     {
-        GameObject[] toDesactivate;
-        toDesactivate = GameObject.FindGameObjectsWithTag(stringtags[(int)tagName]);
-        foreach (GameObject item in toDesactivate)
+        GameObject[] toActivate;
+        toActivate = GameObject.FindGameObjectsWithTag(stringtags[(int)tagName]);
+        foreach (GameObject item in toActivate)
         {
             ActivationEffect activationEffect = item.GetComponent<ActivationEffect>();
             if (activationEffect == null)
