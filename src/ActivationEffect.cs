@@ -61,7 +61,7 @@ public class ActivationEffect : MonoBehaviour
                 {
                     // Activate shows the block only when doors are open by default; Desactivate
                     // does the reverse.
-                    block.SetActive(defaultlyClosed? false:true);
+                    block.SetActive(!defaultlyClosed);
                 }
                 break;
             case Types.Platform:
@@ -77,7 +77,7 @@ public class ActivationEffect : MonoBehaviour
         switch (type)
         {
             case Types.Door:
-                block.SetActive(defaultlyClosed? true:false);
+                block.SetActive(defaultlyClosed);
                 break;
             case Types.Platform:
                 moving = false;
