@@ -27,7 +27,7 @@ public class CameraTrigger : MonoBehaviour
         if (currentTime > 0f)
         {
             // currentTime counts down from changeTime, so the ratio runs 1 to 0 and the size eases
-            // from oldSize to cameraSize; with changeTime 1, halfway gives their midpoint.
+            // from oldSize to cameraSize.
             float newSize = Mathf.Lerp(cameraSize, oldSize, currentTime / changeTime);
             myCinemachine.m_Lens.OrthographicSize = newSize;
             currentTime -= Time.deltaTime;

@@ -101,7 +101,6 @@ public class CharacterController2D : MonoBehaviour
 					m_wasCrouching = true;
 					OnCrouchEvent.Invoke(true);
 				}
-				// With the default 0.36 a move of 1 becomes 0.36.
 				move *= m_CrouchSpeed;
 
 				if (m_CrouchDisableCollider != null)

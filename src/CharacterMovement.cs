@@ -35,8 +35,7 @@ public class CharacterMovement : MonoBehaviour
     
     void LateUpdate()
     {
-        // Fixed delta time keeps the move scale independent of frame rate; with run_speed 40 and
-        // 0.02 the controller gets 0.8.
+        // Fixed delta time keeps the move scale independent of frame rate.
         controller.Move(horizontal_move * Time.fixedDeltaTime, false, jump);
         jump = false;
         if (horizontal_move != 0 && !particles_running && controller.m_Grounded)
@@ -56,8 +55,7 @@ public class CharacterMovement : MonoBehaviour
     public void setLowGravity()
     {
         FindObjectOfType<SoundManager>().Play("low_gravity");
-        // With lowGravityScale 0.5 and base 1, gravity becomes 0.5. Reversed gravity is
-        // overwritten back to positive without clearing gravity_reversed.
+        // Reversed gravity is overwritten back to positive without clearing gravity_reversed.
         rb.gravityScale = init_gravity_scale * lowGravityScale;
     }
     public void revertGravity()

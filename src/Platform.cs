@@ -31,7 +31,7 @@ public class Platform : ActivationEffect
                 current_target = end.position;
             }
 
-            // Speed is units per second; at 5 and 60 fps each frame moves about 0.083 units.
+            // Speed is units per second.
             block.transform.position = Vector2.MoveTowards(block.transform.position, current_target, speed * Time.deltaTime);
         }
     }
